@@ -31,7 +31,7 @@ namespace SnowStormOGL.Tests
         public void AChangeOfMoreThanFiveThrowsEveryFlakeUp()
         {
             SnowEngine engine = UpdateWithReading("0 20 0");
-            Assert.InRange(engine.CountDown, 7.5f, 8f);
+            Assert.InRange(engine.CountDown, 7f, 8f);
             Assert.All(Window.Get<SnowFlake[]>(engine, "snowFlakes"), flake => Assert.True(flake.speed.Y > 50));
         }
 

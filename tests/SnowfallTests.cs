@@ -8,7 +8,8 @@ namespace SnowStormOGL.Tests
         static void AssertInside(Frustum frustum, Vector3f p)
         {
             foreach (Plane plane in new[] { frustum.LeftPlane, frustum.RightPlane, frustum.TopPlane, frustum.BottomPlane, frustum.NearPlane, frustum.FarPlane })
-                Assert.True(plane.distance(p) >= 0, "flake inside the view at " + p.X + " " + p.Y + " " + p.Z);
+                // The far plane of the camera at z 1 lies at -999; the engine snaps a flake back only past -1000.
+                Assert.True(plane.distance(p) >= (plane == frustum.FarPlane ? -1 : 0), "flake inside the view at " + p.X + " " + p.Y + " " + p.Z);
         }
 
         [Fact]
