@@ -24,8 +24,7 @@ namespace SnowStormOGL.Tests
         [Fact]
         public void SceneShowsTreesSnowmanFlakesAndTheTitleForFiveSeconds()
         {
-            MainForm form = Window.Open();
-            try
+            Window.With(form =>
             {
                 byte[] frame = Window.DrawFrame(form);
                 Assert.True(Count(frame, tree) > 0, "trees");
@@ -38,11 +37,7 @@ namespace SnowStormOGL.Tests
 
                 Thread.Sleep(5100);
                 Assert.Equal(0, Count(Window.DrawFrame(form), title));
-            }
-            finally
-            {
-                form.Close();
-            }
+            });
         }
     }
 }

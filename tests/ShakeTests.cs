@@ -12,16 +12,19 @@ namespace SnowStormOGL.Tests
             string sensor = Path.GetTempFileName();
             Environment.SetEnvironmentVariable("GSENSOR", sensor);
             File.WriteAllText(sensor, "0 9.8 0");
-            MainForm form = Window.Open();
+            SnowEngine engine = null;
             try
             {
-                File.WriteAllText(sensor, reading);
-                Window.Call(form, "UpdateElements");
-                return Window.Get<SnowEngine>(form, "engine");
+                Window.With(form =>
+                {
+                    File.WriteAllText(sensor, reading);
+                    Window.Call(form, "UpdateElements");
+                    engine = Window.Get<SnowEngine>(form, "engine");
+                });
+                return engine;
             }
             finally
             {
-                form.Close();
                 Environment.SetEnvironmentVariable("GSENSOR", null);
                 File.Delete(sensor);
             }

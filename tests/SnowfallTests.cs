@@ -15,8 +15,7 @@ namespace SnowStormOGL.Tests
         [Fact]
         public void FlakesStayInsideTheViewAndSettleOnTheGround()
         {
-            MainForm form = Window.Open();
-            try
+            Window.With(form =>
             {
                 SnowEngine engine = Window.Get<SnowEngine>(form, "engine");
                 Frustum frustum = Window.Get<Frustum>(form, "frustum");
@@ -33,18 +32,13 @@ namespace SnowStormOGL.Tests
                     float ground = (-flake.Location.Z - 300) * (3f / 7);
                     Assert.InRange(frustum.BottomPlane.distance(flake.Location), ground * 0.9f, ground + 40);
                 }
-            }
-            finally
-            {
-                form.Close();
-            }
+            });
         }
 
         [Fact]
         public void EachEdgeTurnsAFlakeBack()
         {
-            MainForm form = Window.Open();
-            try
+            Window.With(form =>
             {
                 SnowEngine engine = Window.Get<SnowEngine>(form, "engine");
                 Frustum frustum = Window.Get<Frustum>(form, "frustum");
@@ -68,11 +62,7 @@ namespace SnowStormOGL.Tests
                     Vector3f outward = cases[i, 1], now = flake.speed;
                     Assert.True(outward.X * now.X + outward.Y * now.Y + outward.Z * now.Z < 0, "case " + i + " turned back");
                 }
-            }
-            finally
-            {
-                form.Close();
-            }
+            });
         }
     }
 }

@@ -12,8 +12,7 @@ namespace SnowStormOGL.Tests
         [Fact]
         public void StartOpensTheWindowAndDrawsTheSky()
         {
-            MainForm form = Window.Open();
-            try
+            Window.With(form =>
             {
                 Assert.Equal("SnowStorm", form.Text);
                 Assert.Equal(new Size(240, 320), form.ClientSize);
@@ -24,11 +23,7 @@ namespace SnowStormOGL.Tests
                 int bottomLeft = (5 * 240 + 5) * 4, topLeft = (315 * 240 + 5) * 4;
                 Assert.True(frame[bottomLeft] > 240 && frame[bottomLeft + 2] > 240, "white below");
                 Assert.True(frame[topLeft] < 160 && frame[topLeft + 2] > 240, "blue above");
-            }
-            finally
-            {
-                form.Close();
-            }
+            });
         }
 
         [Fact]

@@ -34,8 +34,7 @@ namespace SnowStormOGL.Tests
         [Fact]
         public void NoStartsANewScene()
         {
-            MainForm form = Window.Open();
-            try
+            Window.With(form =>
             {
                 object trees = Window.Get<Vector3f[]>(form, "treePositions");
                 object flakes = Window.Get<SnowFlake[]>(Window.Get<SnowEngine>(form, "engine"), "snowFlakes");
@@ -43,11 +42,7 @@ namespace SnowStormOGL.Tests
                 Assert.False(form.IsDisposed);
                 Assert.NotSame(trees, Window.Get<Vector3f[]>(form, "treePositions"));
                 Assert.NotSame(flakes, Window.Get<SnowFlake[]>(Window.Get<SnowEngine>(form, "engine"), "snowFlakes"));
-            }
-            finally
-            {
-                form.Close();
-            }
+            });
         }
 
         [Fact]

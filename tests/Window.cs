@@ -22,6 +22,20 @@ namespace SnowStormOGL.Tests
             return form;
         }
 
+        /// <summary>Opens MainForm, hands it to job and closes it again.</summary>
+        public static void With(Action<MainForm> job)
+        {
+            MainForm form = Open();
+            try
+            {
+                job(form);
+            }
+            finally
+            {
+                form.Close();
+            }
+        }
+
         public static void Pump()
         {
             for (int i = 0; i < 10; i++)

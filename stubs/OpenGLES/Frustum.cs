@@ -33,7 +33,7 @@ namespace OpenGLES
     {
         float nearD, farD, nw, nh, fw, fh;
 
-        public Vector3f ntl, ntr, nbl, nbr, ftl, ftr, fbl, fbr;
+        public Vector3f ntl, ntr, ftl, ftr;
         public Plane LeftPlane, RightPlane, TopPlane, BottomPlane, NearPlane, FarPlane;
 
         /// <summary>angle is the vertical view angle in degrees, ratio is width / height.</summary>
@@ -59,12 +59,10 @@ namespace OpenGLES
             Vector3f fc = p + z * -farD;
             ntl = nc + y * nh + x * -nw;
             ntr = nc + y * nh + x * nw;
-            nbl = nc + y * -nh + x * -nw;
-            nbr = nc + y * -nh + x * nw;
+            Vector3f nbl = nc + y * -nh + x * -nw;
+            Vector3f nbr = nc + y * -nh + x * nw;
             ftl = fc + y * fh + x * -fw;
             ftr = fc + y * fh + x * fw;
-            fbl = fc + y * -fh + x * -fw;
-            fbr = fc + y * -fh + x * fw;
 
             NearPlane = new Plane(z * -1, nc);
             FarPlane = new Plane(z, fc);
