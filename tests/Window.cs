@@ -18,7 +18,11 @@ namespace SnowStormOGL.Tests
         {
             MainForm form = new MainForm();
             form.Show();
-            Pump();
+            for (int i = 0; i < 10; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
             return form;
         }
 
@@ -33,15 +37,6 @@ namespace SnowStormOGL.Tests
             finally
             {
                 form.Close();
-            }
-        }
-
-        public static void Pump()
-        {
-            for (int i = 0; i < 10; i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
             }
         }
 
