@@ -155,7 +155,8 @@ namespace SnowStormOGL
                     snowFlakes[i].speed += dz * countdown * 2;
                 }
 
-                // Left and top use half the radius as margin; the other edges use the full radius.
+                // Left, right and top use half the radius as margin; the near and far planes use the full
+                // radius.
                 float cof = radius / 2;
                 //近距离的左边界判断。
                 if (frustum.LeftPlane.distance(snowFlakes[i].Location) < cof)
@@ -168,7 +169,7 @@ namespace SnowStormOGL
                 }
 
                 //近距离的右边界判断。
-                if (frustum.RightPlane.distance(snowFlakes[i].Location) < radius)
+                if (frustum.RightPlane.distance(snowFlakes[i].Location) < cof)
                 {
                     snowFlakes[i].speed.X *= -0.5f;
                     snowFlakes[i].speed *= 0.95f;
@@ -179,14 +180,14 @@ namespace SnowStormOGL
                 if (frustum.NearPlane.distance(snowFlakes[i].Location) < radius ||
                     frustum.FarPlane.distance(snowFlakes[i].Location) < radius)
                 {
-                    // Snap Z back inside the slab by one radius.
-                    if (snowFlakes[i].Location.Z > -300)
+                    // Snap Z to one radius inside the plane it came near.
+                    if (snowFlakes[i].Location.Z > frustum.ntl.Z - radius)
                     {
-                        snowFlakes[i].Location.Z = -300 - radius;
+                        snowFlakes[i].Location.Z = frustum.ntl.Z - radius;
                     }
-                    if (snowFlakes[i].Location.Z < -1000)
+                    if (snowFlakes[i].Location.Z < frustum.ftl.Z + radius)
                     {
-                        snowFlakes[i].Location.Z = -1000 + radius;
+                        snowFlakes[i].Location.Z = frustum.ftl.Z + radius;
                     }
 
                     snowFlakes[i].speed.Z *= -0.5f;

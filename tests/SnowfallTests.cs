@@ -8,8 +8,7 @@ namespace SnowStormOGL.Tests
         static void AssertInside(Frustum frustum, Vector3f p)
         {
             foreach (Plane plane in new[] { frustum.LeftPlane, frustum.RightPlane, frustum.TopPlane, frustum.BottomPlane, frustum.NearPlane, frustum.FarPlane })
-                // The far plane of the camera at z 1 lies at -999; the engine snaps a flake back only past -1000.
-                Assert.True(plane.distance(p) >= (plane == frustum.FarPlane ? -1 : 0), "flake inside the view at " + p.X + " " + p.Y + " " + p.Z);
+                Assert.True(plane.distance(p) >= 0, "flake inside the view at " + p.X + " " + p.Y + " " + p.Z);
         }
 
         [Fact]
@@ -61,6 +60,33 @@ namespace SnowStormOGL.Tests
                     AssertInside(frustum, flake.Location);
                     Vector3f outward = cases[i, 1], now = flake.speed;
                     Assert.True(outward.X * now.X + outward.Y * now.Y + outward.Z * now.Z < 0, "case " + i + " turned back");
+                }
+            });
+        }
+
+        [Fact]
+        public void AFlakeWithinTheMarginOfAnEdgeLeavesIt()
+        {
+            Window.With(form =>
+            {
+                SnowEngine engine = Window.Get<SnowEngine>(form, "engine");
+                Frustum frustum = Window.Get<Frustum>(form, "frustum");
+                SnowFlake flake = Window.Get<SnowFlake[]>(engine, "snowFlakes")[0];
+                Window.Set(engine, "countdown", 0f);
+                // A few units inside the near plane (z -299), the far plane (z -999) and the right edge, drifting out.
+                Vector3f[,] cases = {
+                    { new Vector3f(0, 0, -302), new Vector3f(0, 0, 1) },
+                    { new Vector3f(0, 0, -996), new Vector3f(0, 0, -1) },
+                    { new Vector3f(153, 0, -500), new Vector3f(1, 0, 0) },
+                };
+                Plane[] edges = { frustum.NearPlane, frustum.FarPlane, frustum.RightPlane };
+                for (int i = 0; i < edges.Length; i++)
+                {
+                    flake.Location = cases[i, 0];
+                    flake.speed = cases[i, 1];
+                    for (int step = 0; step < 20; step++)
+                        engine.Update(0.04f, Vector3f.Zero);
+                    Assert.True(edges[i].distance(flake.Location) >= 8, "case " + i + " left the edge");
                 }
             });
         }
