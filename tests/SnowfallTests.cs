@@ -61,20 +61,10 @@ namespace SnowStormOGL.Tests
                     Vector3f outward = cases[i, 1], now = flake.speed;
                     Assert.True(outward.X * now.X + outward.Y * now.Y + outward.Z * now.Z < 0, "case " + i + " turned back");
                 }
-            });
-        }
 
-        [Fact]
-        public void AFlakeWithinTheMarginOfAnEdgeLeavesIt()
-        {
-            Window.With(form =>
-            {
-                SnowEngine engine = Window.Get<SnowEngine>(form, "engine");
-                Frustum frustum = Window.Get<Frustum>(form, "frustum");
-                SnowFlake flake = Window.Get<SnowFlake[]>(engine, "snowFlakes")[0];
-                Window.Set(engine, "countdown", 0f);
-                // A few units inside the near plane (z -299), the far plane (z -999) and the right edge, drifting out.
-                Vector3f[,] cases = {
+                // A few units inside the near plane (z -299), the far plane (z -999) and the right edge, drifting out: the flake
+                // must leave the margin, not stay trapped there.
+                cases = new Vector3f[,] {
                     { new Vector3f(0, 0, -302), new Vector3f(0, 0, 1) },
                     { new Vector3f(0, 0, -996), new Vector3f(0, 0, -1) },
                     { new Vector3f(153, 0, -500), new Vector3f(1, 0, 0) },
