@@ -109,29 +109,29 @@ namespace SnowStormOGL
 			treePositions = new Vector3f[treeCount];
 			float fov = (float) Math.PI / 4;
 			float aspect = ((float) ClientSize.Width) / ((float) ClientSize.Height);
-			float mydepth;
+			float depth;
 			
 
 			for (int i = 0; i < treeCount; i++) {
 				// Depths stay between the near plane 300 and the far plane 1000 set in
 				// ResizeGLScene, so every tree is drawn.
-				mydepth = rnd.Next(450, 1000); // Horizontal depth
+				depth = rnd.Next(450, 1000); // Horizontal depth
 				// Visible height of the view at this depth for the 45 degree field of view also
 				// used by gluPerspective. At depth 450, 2 * tan(22.5°) * 450 is about 373, and
 				// with aspect 240/320 = 0.75 the width is about 279, so x falls in about
 				// -140..140.
-				float h = (float)(2*Math.Tan(fov/2) * mydepth); //***here we calculate at "what height" we need to place the tree in "that particular depth".
+				float h = (float)(2*Math.Tan(fov/2) * depth); //***here we calculate at "what height" we need to place the tree in "that particular depth".
 				int w = (int)(h * aspect); // Visible scene width
 				float x = (float)(rnd.Next(w) - w/2.0); // Scene is symmetric, 0=center	(-w/2 is needed to have trees bothside)
 				// The snowman stands at x 150, z -500, so near trees right of x 20 are mirrored to
 				// the left.
-				if (mydepth < 501 && x > 20) { x *= -1; } //not nice way to place trees behind the snowman...:)
+				if (depth < 501 && x > 20) { x *= -1; } //not nice way to place trees behind the snowman...:)
 				// Raises farther trees: depth 450 gives about 64, depth 999 about 300.
-				float xtoy = (mydepth - 300) * (3f/7);
+				float groundHeight = (depth - 300) * (3f/7);
 				// Half the visible height down puts the sprite at the bottom edge of the view,
-				// which xtoy then lifts.
-				float y =   treeTexture.Height / 2 - h / 2 + xtoy;
-				treePositions[i] = new Vector3f(x, y, -mydepth);
+				// which groundHeight then lifts.
+				float y =   treeTexture.Height / 2 - h / 2 + groundHeight;
+				treePositions[i] = new Vector3f(x, y, -depth);
 			}
 		}
 
@@ -195,15 +195,15 @@ namespace SnowStormOGL
 				gl.LoadIdentity();
 				float[] ambD = new float[] { 0.95f, 0.95f, 0.95f, 1.0f };
 				float[] difD = new float[] { 0.95f, 0.95f, 0.95f, 1.0f };
-				float[] spcD = new float[] { 0, 1.0f, 0, 1.0f };
-				fixed (float* h2 = &(ambD[0]))
-				fixed (float* h3 = &(difD[0]))
-				fixed (float* h4 = &(spcD[0]))
+				float[] posD = new float[] { 0, 1.0f, 0, 1.0f };
+				fixed (float* ambient = &(ambD[0]))
+				fixed (float* diffuse = &(difD[0]))
+				fixed (float* position = &(posD[0]))
 				{
-					gl.Lightfv((int)All.GL_LIGHT1, (int)All.GL_AMBIENT, h2);
-					gl.Lightfv((int)All.GL_LIGHT1, (int)All.GL_DIFFUSE, h3);
+					gl.Lightfv((int)All.GL_LIGHT1, (int)All.GL_AMBIENT, ambient);
+					gl.Lightfv((int)All.GL_LIGHT1, (int)All.GL_DIFFUSE, diffuse);
 					// Set right after LoadIdentity, so the position is given in eye coordinates.
-					gl.Lightfv((int)All.GL_LIGHT1, (int)All.GL_POSITION, h4);
+					gl.Lightfv((int)All.GL_LIGHT1, (int)All.GL_POSITION, position);
 					gl.Enable((int)All.GL_LIGHT1);
 					gl.Enable((int)All.GL_LIGHT0);
 				}
@@ -244,15 +244,15 @@ namespace SnowStormOGL
 			frustum.setCamInternals(fovy, aspect, zNear, zFar);
 			frustum.setCamDef(new Vector3f(0, 0, 1), new Vector3f(0, 0, -1), new Vector3f(0, 1, 1));
 
-			float r, l, top, buttom;
+			float r, l, top, bottom;
 			// Converts half of fovy to radians. 45 degrees gives tan(22.5°) of about 0.414, so at
 			// near 300 top is about 124 and right is about 93 for aspect 0.75.
 			float factor = zNear * (float)Math.Tan(fovy * 3.1415963f / 360.0);
 			top = factor;
-			buttom = -top;
+			bottom = -top;
 			r = top * aspect;
 			l = -r;
-			gl.Frustumf(l, r, buttom, top, zNear, zFar);
+			gl.Frustumf(l, r, bottom, top, zNear, zFar);
 
 		}
 		#endregion
@@ -365,13 +365,13 @@ namespace SnowStormOGL
 			gl.Color4f(0, 0, 1.0f, 1.0f);
 			// The arrays stay pinned only while GL reads them, so the client states are disabled
 			// before leaving this block.
-			fixed (float* h4 = &(background[0]))
-			fixed (float* h5 = &(backgroundColors[0]))
+			fixed (float* vertices = &(background[0]))
+			fixed (float* colors = &(backgroundColors[0]))
 			{
 				gl.EnableClientState((uint)All.GL_VERTEX_ARRAY);
 				gl.EnableClientState((uint)All.GL_COLOR_ARRAY);
-				gl.VertexPointer(3, (uint)All.GL_FLOAT, 0, (IntPtr)h4);
-				gl.ColorPointer(4, (uint)All.GL_FLOAT, 0, (IntPtr)h5);
+				gl.VertexPointer(3, (uint)All.GL_FLOAT, 0, (IntPtr)vertices);
+				gl.ColorPointer(4, (uint)All.GL_FLOAT, 0, (IntPtr)colors);
 				gl.DrawArrays((uint)All.GL_TRIANGLE_FAN, 0, 4);
 				gl.DisableClientState((uint)All.GL_COLOR_ARRAY);
 				gl.DisableClientState((uint)All.GL_VERTEX_ARRAY);

@@ -131,7 +131,7 @@ namespace SnowStormOGL
             for (int i = 0; i < count; i++)
             {
                 // Location before this frame's move, used for the swirl axis.
-                Vector3f ovd=snowFlakes[i].Location.Scale(1F);
+                Vector3f oldLocation=snowFlakes[i].Location.Scale(1F);
           
                 snowFlakes[i].Update(elapsed);
 
@@ -144,22 +144,22 @@ namespace SnowStormOGL
                 snowFlakes[i].speed.Z += gVector.Z * elapsed / 5;
 
                 //t1-t2阶段有重力作用。
-                float factor = (-snowFlakes[i].Location.Z - 300) * (3f / 7);
-                // Only during the burst: push along the old location crossed with (0, factor/2,
-                // old Z), scaled by the remaining countdown so it fades out.
+                float groundHeight = (-snowFlakes[i].Location.Z - 300) * (3f / 7);
+                // Only during the burst: push along the old location crossed with
+                // (0, groundHeight/2, old Z), scaled by the remaining countdown so it fades out.
                 if (countdown >0.0001f)
                 {
-                    zaxis.Z = ovd.Z;
-                    zaxis.Y = factor/2;
-                    Vector3f dz = ovd.CrossProduct(zaxis).Normalize();
-                    snowFlakes[i].speed += dz * countdown * 2;
+                    zaxis.Z = oldLocation.Z;
+                    zaxis.Y = groundHeight/2;
+                    Vector3f swirl = oldLocation.CrossProduct(zaxis).Normalize();
+                    snowFlakes[i].speed += swirl * countdown * 2;
                 }
 
                 // Left, right and top use half the radius as margin; the near and far planes use the full
                 // radius.
-                float cof = radius / 2;
+                float margin = radius / 2;
                 //近距离的左边界判断。
-                if (frustum.LeftPlane.distance(snowFlakes[i].Location) < cof)
+                if (frustum.LeftPlane.distance(snowFlakes[i].Location) < margin)
                 {
                     // Bounce by reversing and halving the speed across the edge, then set the
                     // flake just inside it.
@@ -169,7 +169,7 @@ namespace SnowStormOGL
                 }
 
                 //近距离的右边界判断。
-                if (frustum.RightPlane.distance(snowFlakes[i].Location) < cof)
+                if (frustum.RightPlane.distance(snowFlakes[i].Location) < margin)
                 {
                     snowFlakes[i].speed.X *= -0.5f;
                     snowFlakes[i].speed *= 0.95f;
@@ -195,7 +195,7 @@ namespace SnowStormOGL
 
                 //近距离的上边界处理。
                 //左右边界上先反向运动，再下落。
-                if (frustum.TopPlane.distance(snowFlakes[i].Location) < cof)
+                if (frustum.TopPlane.distance(snowFlakes[i].Location) < margin)
                 {
                     snowFlakes[i].speed.Y *= -0.5f;
                     snowFlakes[i].speed *= 0.95f;
@@ -204,13 +204,13 @@ namespace SnowStormOGL
 
                 //近距离的下边界判断。
                 float dis = frustum.BottomPlane.distance(snowFlakes[i].Location);       
-                // Raised by factor, so flakes settle on the ground that rises with depth, not on
-                // the plane.
-                if (dis < factor + cof)
+                // Raised by groundHeight, so flakes settle on the ground that rises with depth, not
+                // on the plane.
+                if (dis < groundHeight + margin)
                 {
                     snowFlakes[i].speed.Y *= -0.5f;
                     snowFlakes[i].speed *= 0.95f;
-                    snowFlakes[i].Location.Y = diffY * (snowFlakes[i].Location.Z / 700) + radius+factor;
+                    snowFlakes[i].Location.Y = diffY * (snowFlakes[i].Location.Z / 700) + radius+groundHeight;
                 }
             }
         }
