@@ -108,7 +108,7 @@ namespace SnowStormOGL
 			treeCount = rnd.Next(5, 11);
 			treePositions = new Vector3f[treeCount];
 			float fov = (float) Math.PI / 4;
-			float aspect = ((float) ClientSize.Width) / ((float) ClientSize.Height);
+			float aspect = (float) ClientSize.Width / ClientSize.Height;
 			float depth;
 			
 
@@ -229,12 +229,11 @@ namespace SnowStormOGL
 
 		private void ResizeGLScene()
 		{
-			Rectangle clientRect = ClientRectangle;
-			gl.Viewport(clientRect.Left, ClientRectangle.Top,
+			gl.Viewport(ClientRectangle.Left, ClientRectangle.Top,
 			                ClientRectangle.Width, ClientRectangle.Height);
 			gl.MatrixMode((int)All.GL_PROJECTION);
 			gl.LoadIdentity();
-			gluPerspective(45.0f, (float) ClientSize.Width / (float) ClientSize.Height, 300f, 1000f);
+			gluPerspective(45.0f, (float) ClientSize.Width / ClientSize.Height, 300f, 1000f);
 			gl.MatrixMode((int)All.GL_MODELVIEW);
 			gl.LoadIdentity();
 		}
@@ -247,8 +246,7 @@ namespace SnowStormOGL
 			float r, l, top, bottom;
 			// Converts half of fovy to radians. 45 degrees gives tan(22.5°) of about 0.414, so at
 			// near 300 top is about 124 and right is about 93 for aspect 0.75.
-			float factor = zNear * (float)Math.Tan(fovy * 3.1415963f / 360.0);
-			top = factor;
+			top = zNear * (float)Math.Tan(fovy * 3.1415963f / 360.0);
 			bottom = -top;
 			r = top * aspect;
 			l = -r;
@@ -393,10 +391,7 @@ namespace SnowStormOGL
 				for (int z = 0; z < 2; z++)
 				{
 					gl.LoadIdentity();
-					gl.Translatef(
-						((float)(((-256) + (x * 512)))),
-						((float)((256 - (z * 512)))),
-						-910);
+					gl.Translatef(-256 + x * 512, 256 - z * 512, -910);
 					landscapeTexture[x, z].DrawCenteredSprite();
 				}
 		} 
